@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GibItem {
+	public Transform TargetBone;
+	public Transform GibPrefab;
+}
