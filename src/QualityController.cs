@@ -10,7 +10,7 @@ public class QualityController : MonoBehaviour {
 	
 	void Awake()
 	{
-		if(GameManager.instance!=null && GameManager.instance.ForceLowQuality==true)
+		if(GameManager.Instance!=null && GameManager.Instance.ForceLowQuality==true)
 		{
 			_lowEndDevice = true;
 		}

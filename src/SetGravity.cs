@@ -9,7 +9,7 @@ public class SetGravity : MonoBehaviour {
 	/// Gravity leans with the player's steer and speed so loose bodies seem to fall behind.
 	/// </summary>
 	void Update() {
-		Physics.gravity = new Vector3(GameManager.Player.steerSpeed * speedExaguarate, Physics.gravity.y, GameManager.Player.speed * speedExaguarate);	
+		Physics.gravity = new Vector3(GameManager.Player.Steer * speedExaguarate, Physics.gravity.y, GameManager.Player.Speed * speedExaguarate);	
 	}
 	
 }

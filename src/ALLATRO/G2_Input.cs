@@ -3,7 +3,6 @@ using Rewired;
 using System;
 using RalvoTor.Utilities.Events;
 using RalvoTor;
-using RalvoTor.Controllers;
 using Uint = System.Int64;
 using DG.Tweening;
 

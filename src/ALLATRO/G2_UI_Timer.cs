@@ -130,7 +130,7 @@ namespace ALLATRO
         {
             if (_timeTween != null)
                 SimpleTweener.RemoveTween(_timeTween);
-            EventManager.TriggerEvent("TimerStopped");
+            G2_EventManager.TriggerEvent("TimerStopped");
             return this;
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using DigitalRuby.PyroParticles;
 using DG.Tweening;
 using RalvoTor.Utilities.Events;
 using UnityEngine;

@@ -12,7 +12,7 @@ namespace ALLATRO {
 		/// </summary>
 		protected override float getSteeringAxis () {
             if (enabled)
-				return G2_Input.GetAxis0 ();
+				return global::G2_Input.GetAxis0 ();
 			
 			return 0;
 		}

@@ -44,13 +44,13 @@ namespace ALLATRO
 
         public override UiPanelBase HidePanel()
         {
-            EventManager.TriggerEvent("G2_ScorePanelHide");
+            G2_EventManager.TriggerEvent("G2_ScorePanelHide");
             return base.HidePanel();
         }
 
         public override UiPanelBase ShowPanel()
         {
-            EventManager.TriggerEvent("G2_ScorePanelShow");
+            G2_EventManager.TriggerEvent("G2_ScorePanelShow");
             // The effect starts 1 s after showing, and its completion chains to the next row.
             _slotData.StartEffect(Completed, _dataTextControl.transform,1);
             return base.ShowPanel();

@@ -1,0 +1,4 @@
+namespace ALLATRO
+{
+    public delegate T Getter<T>();
+}

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on an empty scene with its own PlayerPrefs file, as a new run of the game would.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    readonly string _folder = Path.Combine(Path.GetTempPath(), "scene-test-" + Guid.NewGuid().ToString("N"));
+
+    protected SceneTest()
+    {
+        Host.PlayerPrefsPath = Path.Combine(_folder, "PlayerPrefs.txt");
+        Host.Reset();
+        InputHandler.InputAllowed = true;
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        if (Directory.Exists(_folder)) Directory.Delete(_folder, true);
+    }
+
+    /// <summary>An inactive object to fill as a scene file would; SetActive(true) wakes it.</summary>
+    protected static GameObject Make(string name, Transform parent = null, bool ui = false)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        if (ui) go.AddComponent<RectTransform>();
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+}
