@@ -416,7 +416,7 @@ public class AudioManager : MonoBehaviour
 			{
 				if(_musicSources[i]!=null)
 				{
-					isPlaying = (clip == _musicSources[i].clip);
+					isPlaying = isPlaying || (clip == _musicSources[i].clip);
 				}
 			}
 		}

@@ -9,13 +9,10 @@ public class IgnoreCollider : MonoBehaviour {
 
 	private Collider[] myColliders;
 
-	void Start() {
+	void Awake() {
 		myColliders = GetComponentsInChildren<Collider>();
 	}
 
-	/// <summary>
-	/// On the first enable this runs before Start, so myColliders may not be filled yet.
-	/// </summary>
 	void OnEnable() {
 		for( int i = 0; i < ColliderList.Length; i ++ ) {
 			for( int j = 0; j < myColliders.Length; j ++ ) {

@@ -14,9 +14,10 @@ public class RalvoTorProxy : RalvoTorMonoBase {
 			return _allProxyVisible;
 		}
 
-		// Setting the flag also pushes it to every proxy in the static array, if it is filled.
+		// Setting the flag also pushes it to every active proxy in the scene.
 		set {
 			_allProxyVisible = value;
+			proxies = FindObjectsOfType<RalvoTorProxy>();
 			if(proxies != null) {
 				for(int i = 0; i < proxies.Length; i ++) {
 					proxies[i].Visible = _allProxyVisible;

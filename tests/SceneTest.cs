@@ -26,6 +26,9 @@ public abstract class SceneTest : IDisposable
         if (Directory.Exists(_folder)) Directory.Delete(_folder, true);
     }
 
+    /// <summary>Equal as the engine compares vectors, to a hundred-thousandth.</summary>
+    protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(expected == actual, expected + " != " + actual);
+
     /// <summary>An inactive object to fill as a scene file would; SetActive(true) wakes it.</summary>
     protected static GameObject Make(string name, Transform parent = null, bool ui = false)
     {

@@ -9,8 +9,8 @@ namespace ALLATRO
         {
             base.OnRemoteTriggerEnter(other);
 
-            // Fired with no arguments; the empty params array is not null, so listeners still run.
-            G2_EventManager.TriggerEvent("G2_LevelFinished");
+            // Sends the loaded level's name, which heads the scoreboard.
+            G2_EventManager.TriggerEvent("G2_LevelFinished", Application.loadedLevelName);
         }
     }
 }

@@ -151,6 +151,10 @@ namespace ALLATRO {
             } else {
                 Debug.LogError("Hud Manger reference is not set in : "+this.name);
             }
+            _G2_UI_Manager.TabList[0].TabText = _tabAName;
+            _G2_UI_Manager.TabList[0].SetGetter(() => SkillPoints);
+            _G2_UI_Manager.TabList[1].TabText = _tabBName;
+            _G2_UI_Manager.TabList[1].SetGetter(() => Kills);
             if (_showHudOnStart) {
                 ShowHud();
             }
@@ -205,12 +209,11 @@ namespace ALLATRO {
         }
         #region Timer
         public static void StartTimer() {
-            // The callbacks are chained after StartTimer returns, so they are attached to the
-            // timer object it returns.
-            _instance._G2_UI_Manager.Timer.StartTimer()
-                                        .OnComplete(()=>{ TriggerEvent("G2_TimerExpired"); })
+            // The callbacks are attached before StartTimer runs, so the started one fires.
+            _instance._G2_UI_Manager.Timer.OnComplete(()=>{ TriggerEvent("G2_TimerExpired"); })
                                         .OnWarning(()=> { TriggerEvent("G2_TimerWarning"); })
-                                        .OnStarted(()=> { TriggerEvent("G2_TimerStarted"); });
+                                        .OnStarted(()=> { TriggerEvent("G2_TimerStarted"); })
+                                        .StartTimer();
         }
         public static void SetTimer(float value) {
             _instance._G2_UI_Manager.Timer.SetTimer(value);

@@ -38,7 +38,7 @@ namespace ALLATRO
 
         public override UiPanelBase HidePanel()
         {
-            _headerTextPanel.ShowPanel();
+            _headerTextPanel.HidePanel();
             return base.HidePanel();
         }
 

@@ -19,7 +19,7 @@ namespace ALLATRO {
         void OnTriggerEnter(Collider other) {
             if(other.gameObject == _player) {
                 // Sends this spawn point as the event payload.
-                EventManagerGeneric<string>.TriggerEvent("G2_CheckpointTriggered", this);
+                EventManagerGeneric<string>.TriggerEvent("G2_Checkpoint", this);
             }
         }
         #region Methods

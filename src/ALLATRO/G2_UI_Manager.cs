@@ -137,12 +137,14 @@ namespace ALLATRO
             // Instantiate is not kept once the sprite is under this canvas.
             RectTransform _startRect = (Instantiate(_coinSpritePrefab, worldPosition, Quaternion.identity) as GameObject).GetComponent<RectTransform>();
             _startRect.SetParent(transform, false);
+            AnimateToTab(_startRect, worldPosition, _tabList[1].TargetTransform.position, _animDuration, onComplete);
         }
 
         public void AnimatePointToSkill(Vector3 worldPosition, Action onComplete)
         {
             RectTransform _startRect = (Instantiate(_skillSpritePrefab, worldPosition, Quaternion.identity) as GameObject).GetComponent<RectTransform>();
             _startRect.SetParent(transform, false);
+            AnimateToTab(_startRect, worldPosition, _tabList[0].TargetTransform.position, _animDuration, onComplete);
         }
 
 

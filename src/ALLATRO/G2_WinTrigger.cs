@@ -13,7 +13,7 @@ namespace ALLATRO
         {
             base.OnRemoteTriggerEnter(other);
             CollectCallback?.Invoke();
-            EventManagerGeneric<string>.TriggerEvent("G2_WinTriggered", this);
+            EventManagerGeneric<string>.TriggerEvent("G2_WinTriggered", transform.position);
             // Deactivating runs OnDisable, so the removed event follows the triggered event. Reset
             // raises the added event again.
             gameObject.SetActive(false);
