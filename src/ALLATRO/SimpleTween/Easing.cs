@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace ALLATRO.SimpleTween
 {
     /// <summary>
@@ -27,7 +25,7 @@ namespace ALLATRO.SimpleTween
         /// </summary>
         public static float EaseKick(float t)
         {
-            return Mathf.Sin(t * Mathf.PI);
+            return 4 * t * (1 - t);
         }
     }
 }
