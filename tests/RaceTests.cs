@@ -321,15 +321,8 @@ public class RaceTests : SceneTest
     public void The_cursor_is_hidden_and_locked_unless_the_remap_menu_shows()
     {
         Assert.Equal((false, CursorLockMode.Locked), (Cursor.visible, Cursor.lockState));
-        try
-        {
-            G2_ControllerRemap.showMenu = true;
-            Host.Step();
-            Assert.Equal((true, CursorLockMode.None), (Cursor.visible, Cursor.lockState));
-        }
-        finally
-        {
-            G2_ControllerRemap.showMenu = false;
-        }
+        G2_ControllerRemap.showMenu = true;
+        Host.Step();
+        Assert.Equal((true, CursorLockMode.None), (Cursor.visible, Cursor.lockState));
     }
 }

@@ -17,7 +17,6 @@ public abstract class SceneTest : IDisposable
     {
         Host.PlayerPrefsPath = Path.Combine(_folder, "PlayerPrefs.txt");
         Host.Reset();
-        InputHandler.InputAllowed = true;
     }
 
     public void Dispose()

@@ -147,7 +147,7 @@ namespace UnityEngine
 
         float Elapsed => (Time.realtimeSinceStartup - m_StartedAt) * m_Pitch;
 
-        public bool isPlaying => m_Playing && m_Clip != null && Elapsed < m_Clip.length || m_Playing && m_Loop;
+        public bool isPlaying => m_Playing && m_Clip != null && (m_Loop || Elapsed < m_Clip.length);
 
         public float time
         {
