@@ -1,7 +1,8 @@
 // Stand-in for the PoolManager package, written from the game's calls: named pools that register
-// when they wake, and reuse despawned copies of their prefabs. A spawned copy is activated and sent
-// OnSpawned(pool); a despawned one is sent OnDespawned(pool) and deactivated. A spawned AudioSource
-// plays, and a spawned sound or particle system goes back to its pool once it has finished.
+// when they wake, and reuse despawned copies of their prefabs, each copy named as its prefab is. A
+// spawned copy is activated and sent OnSpawned(pool); a despawned one is sent OnDespawned(pool) and
+// deactivated. A spawned AudioSource plays, and a spawned sound or particle system goes back to its
+// pool once it has finished.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -80,7 +81,11 @@ namespace PathologicalGames
             var pool = PoolOf(prefab);
             var inst = pool.m_Despawned.FirstOrDefault(t => t);
             pool.m_Despawned.Remove(inst);
-            if (inst == null) inst = ((GameObject)Instantiate(prefab.gameObject, pos, rot)).transform;
+            if (inst == null)
+            {
+                inst = ((GameObject)Instantiate(prefab.gameObject, pos, rot)).transform;
+                inst.name = prefab.name;
+            }
             inst.SetParent(transform);
             inst.position = pos;
             inst.rotation = rot;
