@@ -7,8 +7,6 @@ using Xunit;
 
 public class AudioTests : SceneTest
 {
-    static AudioClip Clip(string name, float seconds = 1) => AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
-
     static AudioSource[] Sources => AudioManager.GetManager().GetComponentsInChildren<AudioSource>();
     static AudioSource Source(AudioClip clip) => Sources.Single(s => s.clip == clip);
     static int Playing(AudioClip clip) => Sources.Count(s => s.clip == clip && s.isPlaying);

@@ -10,9 +10,9 @@ public class PanelTests : SceneTest
 
     static Text Label(Transform parent) => Ui<Text>("Label", parent);
 
-    static T Wake<T>(T component) where T : Component
+    static T Started<T>(T component) where T : Component
     {
-        component.gameObject.SetActive(true);
+        Wake(component);
         Host.Step();
         return component;
     }
@@ -23,7 +23,7 @@ public class PanelTests : SceneTest
         var panel = Ui<UiPanelBase>("Panel");
         var rect = (RectTransform)panel.transform;
         rect.anchoredPosition = new Vector2(10, 0);
-        Wake(panel);
+        Started(panel);
         Assert.False(panel.gameObject.activeSelf);
 
         panel.ShowPanel();
@@ -41,7 +41,7 @@ public class PanelTests : SceneTest
     [Fact]
     public void Kick_scales_up_and_back_while_PanelDuration_hides_and_DisablePanel_dims()
     {
-        var panel = Wake(Ui<UiPanelBase>("Panel"));
+        var panel = Started(Ui<UiPanelBase>("Panel"));
         panel.PanelDuration(1).ShowPanel();
         panel.Kick(2);
         Host.Run(0.1f);
@@ -60,7 +60,7 @@ public class PanelTests : SceneTest
     [Fact]
     public void A_label_panel_shows_a_new_string_with_a_kick_and_ignores_the_same_one()
     {
-        var label = Wake(Ui<G2_LabelPanel>("Label"));
+        var label = Started(Ui<G2_LabelPanel>("Label"));
         label.TextString = "GO";
         Host.Run(0.1f);
         Assert.Equal("GO", label.GetComponent<Text>().text);
@@ -80,7 +80,7 @@ public class PanelTests : SceneTest
         Host.Set(slot, "_textControl", text);
         Host.Set(slot, "_startActive", true);
         slot.Value = 42;
-        Wake(slot);
+        Started(slot);
         Assert.Equal("42", text.text);
         Assert.False(slot.IsComplete);
 
@@ -98,7 +98,7 @@ public class PanelTests : SceneTest
         text.gameObject.AddComponent<UiPanelBase>();
         Host.Set(slot, "_textControl", text);
         slot.Value = new CountInt(300);
-        Wake(slot).ShowPanel();
+        Started(slot).ShowPanel();
         Host.Run(1.5f);
         Assert.InRange(int.Parse(text.text), 1, 299);
         Assert.False(slot.IsComplete);
@@ -123,7 +123,7 @@ public class PanelTests : SceneTest
         var distance = Ui<G2_Distance>("Distance", hud.transform);
         Host.Set(distance, "DistanceTextControl", texts[2]);
         Host.Set(distance, "TargetTextControl", texts[3]);
-        Wake(manager);
+        Started(manager);
 
         manager.SetKills(3);
         manager.SetGoals(1500);

@@ -8,19 +8,6 @@ using Xunit;
 
 public class SpawnTests : SceneTest
 {
-    static T Add<T>(string name, Vector3 at = default) where T : Component
-    {
-        var go = Make(name);
-        go.transform.position = at;
-        return go.AddComponent<T>();
-    }
-
-    static T Wake<T>(T component) where T : Component
-    {
-        component.gameObject.SetActive(true);
-        return component;
-    }
-
     static SpawnPool Pool(string name, params GameObject[] prefabs)
     {
         var pool = Add<SpawnPool>(name);

@@ -58,22 +58,7 @@ public class WorldTests : SceneTest
         return race;
     }
 
-    static T Add<T>(string name, Vector3 at = default, Transform parent = null) where T : Component
-    {
-        var go = Make(name, parent);
-        go.transform.position = at;
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
-    static T Wake<T>(T component) where T : Component
-    {
-        component.gameObject.SetActive(true);
-        return component;
-    }
-
     static Collider Body(string tag = "Untagged") => new GameObject("Body") { tag = tag }.AddComponent<Collider>();
-
-    static AudioClip Clip() => AudioClip.Create("Clip", 441000, 1, 44100, false);
 
     [Fact]
     public void A_contact_kills_a_zombie_once_with_effect_sound_despawn_and_kill()
@@ -98,7 +83,7 @@ public class WorldTests : SceneTest
         Wake(Add<DeathTest>("Tester")).Zombie = race.Zombie.gameObject;
         var horde = Add<DieTest>("Horde");
         var walker = Add<Die>("Walker", default, horde.transform);
-        Wake(Host.Set(walker, "_zombieKilledClips", new[] { Clip() }));
+        Wake(Host.Set(walker, "_zombieKilledClips", new[] { Clip("Clip", 10) }));
         Wake(horde);
 
         Host.Press(KeyCode.Space);
@@ -153,7 +138,7 @@ public class WorldTests : SceneTest
             var zombie = Add<ZombieController>("Zombie");
             var source = zombie.gameObject.AddComponent<AudioSource>();
             source.enabled = false;
-            Wake(Host.Set(Host.Set(zombie, "_audioSource", source), "_zombieGrowls", new[] { Clip() }));
+            Wake(Host.Set(Host.Set(zombie, "_audioSource", source), "_zombieGrowls", new[] { Clip("Clip", 10) }));
             return source;
         }).ToList();
 
