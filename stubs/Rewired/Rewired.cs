@@ -22,7 +22,7 @@ namespace Rewired
 
         public Player GetPlayer(int playerId)
         {
-            if (!m_Players.TryGetValue(playerId, out var player)) m_Players[playerId] = player = new Player(playerId);
+            if (!m_Players.TryGetValue(playerId, out var player)) m_Players[playerId] = player = new Player();
             return player;
         }
     }
@@ -33,12 +33,6 @@ namespace Rewired
         readonly HashSet<string> m_Held = new HashSet<string>();
         readonly Dictionary<string, int> m_DownFrame = new Dictionary<string, int>();
 
-        internal Player(int id)
-        {
-            this.id = id;
-        }
-
-        public int id { get; }
         public ControllerHelper controllers { get; } = new ControllerHelper();
 
         public bool GetButton(string actionName) => m_Held.Contains(actionName);

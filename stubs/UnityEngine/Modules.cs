@@ -96,10 +96,10 @@ namespace UnityEngine
 
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
-        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
+        public static void IgnoreCollision(Collider collider1, Collider collider2)
         {
-            if (ignore) { s_Ignored.Add((collider1, collider2)); s_Ignored.Add((collider2, collider1)); }
-            else { s_Ignored.Remove((collider1, collider2)); s_Ignored.Remove((collider2, collider1)); }
+            s_Ignored.Add((collider1, collider2));
+            s_Ignored.Add((collider2, collider1));
         }
 
         public static bool GetIgnoreCollision(Collider collider1, Collider collider2) => s_Ignored.Contains((collider1, collider2));
