@@ -20,7 +20,8 @@ public static class Program
         "G2_LevelLoaded", "G2_LevelFinished", "G2_LevelExit", "G2_CountdownTick", "G2_CountdownComplete",
         "G2_TimerStarted", "G2_TimerWarning", "G2_TimerExpired", "TimerStopped", "G2_PanelShow", "G2_PanelHide",
         "G2_ScorePanelShow", "G2_ScorePanelHide", "G2_Checkpoint", "G2_WinTriggered", "G2_WinTriggerAdded",
-        "G2_WinTriggerRemoved", "G2_WinCollected", "G2_SkillCollected"
+        "G2_WinTriggerRemoved", "G2_WinCollected", "G2_WinCollectedGood", "G2_WinCollectedNormal", "G2_WinCollectedExcellent",
+        "G2_SkillTriggered", "G2_SkillCollected", "G2_SkillCollectedGood", "G2_SkillCollectedNormal", "G2_SkillCollectedExcellent"
     };
 
     static RaceScene _scene;

@@ -42,6 +42,15 @@ public class InputTests : SceneTest
             new[] { G2_Input.GetAxis0(), G2_Input.GetAxis1(), ALLATRO.G2_Input.GetAxis0(), ALLATRO.G2_Input.GetAxis1() });
     }
 
+    [Fact]
+    public void With_engine_input_the_axes_are_the_players_actions()
+    {
+        Host.Set(Rig(typeof(G2_Input)).GetComponent<G2_Input>(), "_useUnityInput", true);
+        ReInput.players.GetPlayer(0).SetAxis("Axis1", -0.25f);
+
+        Assert.Equal((-0.25f, -0.25f, 0f), (G2_Input.GetRawAxis1(), G2_Input.GetAxis1(), G2_Input.GetAxis0()));
+    }
+
     [Theory]
     [InlineData(0.5f, -64)]
     [InlineData(-0.5f, 64)]

@@ -339,7 +339,7 @@ public class WorldTests : SceneTest
         Host.Step(frame);
 
         Assert.Equal(shown, label.text);
-        Assert.Equal(typeof(Color).GetProperty(colour).GetValue(null).ToString(), label.color.ToString());
+        Assert.Equal((Color)typeof(Color).GetProperty(colour).GetValue(null), label.color);
     }
 
     [Fact]
