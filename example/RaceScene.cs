@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The race scene, built in code as the editor would have wired it: every object is made under an
 /// inactive root, its serialised fields are set as the scene file would set them, and Load wakes
-/// them all at once. Missing art is blank: silent clips and no textures.
+/// them all at once. Missing art is blank: silent clips and a blank texture.
 /// </summary>
 public sealed class RaceScene
 {
@@ -103,7 +103,7 @@ public sealed class RaceScene
         Add<G2_ScoreBoard>(scoreBoard, "_slotPanelList", slotList, "_headerTextPanel", header);
 
         var splash = Node("Splash", ui.transform);
-        Add<G2_SplashScreen>(splash, "_spashImageControl", Add<RawImage>(Node("SplashImage", splash.transform)),
+        Add<G2_SplashScreen>(splash, "_spashImageControl", Add<RawImage>(Node("SplashImage", splash.transform), "m_Texture", new Texture2D(256, 256)),
             "_continueTextControl", Label("SplashContinue", splash.transform, "Press fire"));
 
         var hud = Node("Hud", ui.transform);

@@ -21,7 +21,6 @@ public abstract class SceneTest : IDisposable
 
     public void Dispose()
     {
-        Host.Reset();
         if (Directory.Exists(_folder)) Directory.Delete(_folder, true);
     }
 
