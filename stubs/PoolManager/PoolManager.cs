@@ -91,7 +91,7 @@ namespace PathologicalGames
             inst.rotation = rot;
             inst.gameObject.SetActive(true);
             m_Spawned[inst] = pool;
-            Tell(inst, "OnSpawned");
+            Engine.Broadcast(inst.gameObject, "OnSpawned", this);
             return inst;
         }
 
@@ -115,7 +115,7 @@ namespace PathologicalGames
         public void Despawn(Transform instance)
         {
             if (!m_Spawned.Remove(instance, out var pool)) return;
-            Tell(instance, "OnDespawned");
+            Engine.Broadcast(instance.gameObject, "OnDespawned", this);
             instance.gameObject.SetActive(false);
             pool.m_Despawned.Add(instance);
         }
@@ -127,11 +127,6 @@ namespace PathologicalGames
             yield return new WaitForSeconds(seconds);
             while (finished != null && IsSpawned(instance) && !finished()) yield return null;
             Despawn(instance);
-        }
-
-        void Tell(Transform instance, string message)
-        {
-            foreach (var go in Engine.Subtree(instance.gameObject).Where(g => g.activeInHierarchy).ToList()) Engine.Send(go, message, this);
         }
     }
 }

@@ -64,6 +64,9 @@ namespace UnityEngine
         internal static bool Send(GameObject go, string name, object arg) =>
             go.activeInHierarchy && go.m_Components.OfType<MonoBehaviour>().ToList().Aggregate(false, (any, c) => Invoke(c, name, arg) | any);
 
+        internal static bool Broadcast(GameObject go, string name, object arg) =>
+            Subtree(go).Where(g => g.activeInHierarchy).ToList().Aggregate(false, (any, g) => Send(g, name, arg) | any);
+
         /// <summary>Awake once when first active, then OnEnable or OnDisable as the component is switched on or off.</summary>
         internal static void Refresh(Component c)
         {

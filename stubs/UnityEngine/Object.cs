@@ -102,8 +102,7 @@ namespace UnityEngine
 
         public void BroadcastMessage(string methodName, object value = null)
         {
-            if (!Engine.Subtree(this).Where(g => g.activeInHierarchy).ToList().Aggregate(false, (any, g) => Engine.Send(g, methodName, value) | any))
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+            if (!Engine.Broadcast(this, methodName, value)) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
     }
 
