@@ -105,6 +105,7 @@ public class UiPanelBase : MonoBehaviour
         // The resting position. Every slide is relative to it, so it must be captured before any
         // tween moves the panel.
         _startPos = _rect.anchoredPosition;
+        _startLocalScale = transform.localScale;
 
         gameObject.SetActive(_startActive);
 
@@ -274,8 +275,12 @@ public class UiPanelBase : MonoBehaviour
 
     public virtual void Kick(Vector3 kickScale)
     {
+        if (!_init)
+        {
+            Init();
+        }
         SimpleTweener
-                .AddTween<Vector3>(() => transform.localScale
+                .AddTween<Vector3>(() => _startLocalScale
                                  , x => transform.localScale = x
                                  , kickScale
                                  , _kickDuration)

@@ -39,21 +39,24 @@ public class PanelTests : SceneTest
     }
 
     [Fact]
-    public void Kick_scales_up_and_back_while_PanelDuration_hides_and_DisablePanel_dims()
+    public void Kicks_scale_up_and_back_to_rest_while_PanelDuration_hides_and_DisablePanel_dims()
     {
-        var panel = Started(Ui<UiPanelBase>("Panel"));
-        panel.PanelDuration(1).ShowPanel();
+        var panel = Ui<UiPanelBase>("Panel");
+        panel.transform.localScale = 0.5f * Vector3.one;
+        panel.Kick(2);
+        Host.Run(0.05f);
         panel.Kick(2);
         Host.Run(0.1f);
         Assert.InRange(panel.transform.localScale.x, 1.5f, 2);
         Host.Run(0.2f);
-        Near(Vector3.one, panel.transform.localScale);
+        Near(0.5f * Vector3.one, panel.transform.localScale);
+        panel.PanelDuration(1).ShowPanel();
 
         panel.DisablePanel();
         Assert.Equal((0.5f, false), (panel.CanvasGroup.alpha, panel.PanelEnabled));
         panel.EnablePanel();
         Assert.Equal((1f, true), (panel.CanvasGroup.alpha, panel.PanelEnabled));
-        Host.Run(1.9f);
+        Host.Run(2.1f);
         Assert.False(panel.gameObject.activeSelf);
     }
 
