@@ -181,18 +181,22 @@ public class SpawnTests : SceneTest
     public void ParticleWaitTest_respawns_once_the_emitter_dies()
     {
         var prefab = Fx(out var pool);
+        Host.Set(prefab, "m_Duration", 1f);
         var test = Add<ParticleWaitTest>("Test");
         test.particlesPoolName = "Fx";
         test.particleSystemPrefab = prefab;
+        test.spawnInterval = 0.5f;
         Wake(test);
 
-        Host.Run(0.3f);
-        Near(new Vector3(1, 2, 3), Assert.Single(Active(pool)).position);
-        Host.Run(5.5f);
-        Assert.Empty(Active(pool));
         Host.Run(0.6f);
-        Assert.Single(Active(pool));
+        Near(new Vector3(1, 2, 3), Assert.Single(Active(pool)).position);
+        Host.Run(1);
+        Assert.Empty(Active(pool));
         Host.Run(2);
+        Assert.Single(Active(pool));
+        Host.Run(1);
+        Assert.Empty(Active(pool));
+        Host.Run(1);
         Assert.Single(Active(pool));
     }
 

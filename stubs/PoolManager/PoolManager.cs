@@ -2,7 +2,7 @@
 // when they wake, and reuse despawned copies of their prefabs, each copy named as its prefab is. A
 // spawned copy is activated and sent OnSpawned(pool); a despawned one is sent OnDespawned(pool) and
 // deactivated. A spawned AudioSource plays, and a spawned sound or particle system goes back to its
-// pool once it has finished.
+// pool once it has finished. A despawn that waits gives up if its copy was spawned again meanwhile.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,6 +60,7 @@ namespace PathologicalGames
         public string poolName = "";
         public List<Transform> prefabs = new List<Transform>();
         readonly Dictionary<Transform, PrefabPool> m_Spawned = new Dictionary<Transform, PrefabPool>();
+        readonly Dictionary<Transform, int> m_Spawns = new Dictionary<Transform, int>();
 
         public Dictionary<string, PrefabPool> prefabPools { get; } = new Dictionary<string, PrefabPool>();
 
@@ -91,6 +92,7 @@ namespace PathologicalGames
             inst.rotation = rot;
             inst.gameObject.SetActive(true);
             m_Spawned[inst] = pool;
+            m_Spawns[inst] = m_Spawns.GetValueOrDefault(inst) + 1;
             Engine.Broadcast(inst.gameObject, "OnSpawned", this);
             return inst;
         }
@@ -124,9 +126,10 @@ namespace PathologicalGames
 
         IEnumerator DespawnWhen(Transform instance, Func<bool> finished, float seconds = 0)
         {
+            var spawn = m_Spawns.GetValueOrDefault(instance);
             yield return new WaitForSeconds(seconds);
             while (finished != null && IsSpawned(instance) && !finished()) yield return null;
-            Despawn(instance);
+            if (m_Spawns.GetValueOrDefault(instance) == spawn) Despawn(instance);
         }
     }
 }
