@@ -1,12 +1,10 @@
 using UnityEngine;
 
-public static class PowerupManager
-{
-    /// <summary>
-    /// The collected power-up leaves the scene.
-    /// </summary>
-    public static void OnPowerupCompleted(Powerup powerup)
-    {
-        Object.Destroy(powerup.gameObject);
-    }
+public static class PowerupManager {
+	/// <summary>
+	/// The collected power-up leaves the scene.
+	/// </summary>
+	public static void OnPowerupCompleted(Powerup powerup) {
+		Object.Destroy(powerup.gameObject);
+	}
 }
