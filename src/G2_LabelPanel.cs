@@ -10,14 +10,13 @@ public class G2_LabelPanel : UiPanelBase
     [SerializeField] bool _kickOnStringChange = true;
 
     /// <summary>
-    /// Assigning through TextString only updates the Text when the value differs, and the field
-    /// already equals _textString.
+    /// Shows the serialized string on the Text without a kick.
     /// </summary>
     public override void Init()
     {
         base.Init();
         _labelText = GetComponent<Text>();
-        TextString = _textString;
+        _labelText.text = _textString;
     }
 
     public string TextString

@@ -27,8 +27,9 @@ public class TextSlot : SlotItem
         }
     }
 
-    void OnEnable()
+    protected override void OnEnable()
     {
+        base.OnEnable();
         DelayedInvoke(Completed,_completeDelay);
     }
 }

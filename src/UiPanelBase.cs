@@ -119,15 +119,14 @@ public class UiPanelBase : MonoBehaviour
             Init();
         }
 
-        // Stops the tweens of a show still in progress so the new ones don't fight them.
-        if (_isShowing)
-        {
-            SimpleTweener.RemoveTween(_alphaTween);
-            SimpleTweener.RemoveTween(_positionTween);
-        }
+        // Stops the tweens of a show or hide still in progress so the new ones don't fight them,
+        // and the timer of an earlier show.
+        SimpleTweener.RemoveTween(_alphaTween);
+        SimpleTweener.RemoveTween(_positionTween);
+        SimpleTweener.RemoveTween(_panelDurationTween);
 
         gameObject.SetActive(true);
-        _canvasGroup.alpha = 0.0f;
+        _canvasGroup.alpha = _tweenAlpha ? 0.0f : 1.0f;
         
         Tween tween = null;
 

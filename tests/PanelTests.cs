@@ -34,8 +34,17 @@ public class PanelTests : SceneTest
         Assert.Equal((10f, 1f, true), (rect.anchoredPosition.x, panel.CanvasGroup.alpha, panel.isShowing));
 
         panel.HidePanel();
+        Host.Run(0.5f);
+        panel.ShowPanel();
+        Host.Run(1.1f);
+        Assert.Equal((10f, true), (rect.anchoredPosition.x, panel.gameObject.activeSelf));
+
+        panel.HidePanel();
         Host.Run(1.1f);
         Assert.Equal((410f, false), (rect.anchoredPosition.x, panel.gameObject.activeSelf));
+        Host.Set(panel, "_tweenAlpha", false).ShowPanel();
+        Host.Run(1.1f);
+        Assert.Equal(1f, panel.CanvasGroup.alpha);
     }
 
     [Fact]
@@ -51,19 +60,24 @@ public class PanelTests : SceneTest
         Host.Run(0.2f);
         Near(0.5f * Vector3.one, panel.transform.localScale);
         panel.PanelDuration(1).ShowPanel();
+        Host.Run(0.6f);
+        panel.ShowPanel();
 
         panel.DisablePanel();
         Assert.Equal((0.5f, false), (panel.CanvasGroup.alpha, panel.PanelEnabled));
         panel.EnablePanel();
         Assert.Equal((1f, true), (panel.CanvasGroup.alpha, panel.PanelEnabled));
-        Host.Run(2.1f);
+        Host.Run(1.6f);
+        Assert.True(panel.gameObject.activeSelf);
+        Host.Run(0.5f);
         Assert.False(panel.gameObject.activeSelf);
     }
 
     [Fact]
     public void A_label_panel_shows_a_new_string_with_a_kick_and_ignores_the_same_one()
     {
-        var label = Started(Ui<G2_LabelPanel>("Label"));
+        var label = Started(Host.Set(Ui<G2_LabelPanel>("Label"), "_textString", "READY"));
+        Assert.Equal("READY", label.GetComponent<Text>().text);
         label.TextString = "GO";
         Host.Run(0.1f);
         Assert.Equal("GO", label.GetComponent<Text>().text);
@@ -82,9 +96,11 @@ public class PanelTests : SceneTest
         var text = Label(slot.transform);
         Host.Set(slot, "_textControl", text);
         Host.Set(slot, "_startActive", true);
+        Host.Set(slot, "_showOnEnable", true);
         slot.Value = 42;
         Started(slot);
         Assert.Equal("42", text.text);
+        Assert.True(slot.isShowing);
         Assert.False(slot.IsComplete);
 
         Host.Run(1);
