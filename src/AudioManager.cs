@@ -50,6 +50,7 @@ public class AudioManager : MonoBehaviour
 		{
 			GameObject audioManagerObject = new GameObject(); 
 			audioManagerObject.name ="AudioManager";
+			DontDestroyOnLoad(audioManagerObject);
 			
 			_instance = audioManagerObject.AddComponent<AudioManager>();
 		}
@@ -416,7 +417,7 @@ public class AudioManager : MonoBehaviour
 			{
 				if(_musicSources[i]!=null)
 				{
-					isPlaying = isPlaying || (clip == _musicSources[i].clip);
+					isPlaying = isPlaying || (clip == _musicSources[i].clip && _musicSources[i].isPlaying);
 				}
 			}
 		}

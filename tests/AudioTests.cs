@@ -18,21 +18,27 @@ public class AudioTests : SceneTest
     }
 
     [Fact]
-    public void IsMusicPlaying_is_true_when_any_music_source_holds_the_clip()
+    public void IsMusicPlaying_is_true_while_any_music_source_plays_the_clip()
     {
         var audio = AudioManager.GetManager();
         var first = Clip("First");
-        audio.PlayMusic(first);
+        audio.PlayMusic(first, looping: false);
         audio.PlayMusic(Clip("Second"));
 
         Assert.True(audio.IsMusicPlaying(first));
         Assert.False(audio.IsMusicPlaying(Clip("Other")));
+        Host.Run(1.1f);
+        Assert.False(audio.IsMusicPlaying(first));
     }
 
     [Fact]
     public void Sounds_and_music_play_as_asked_and_stop_by_loop_clip_or_all()
     {
+        AudioManager.GetManager();
+        Application.LoadLevel("Next");
+        Host.Step();
         var audio = AudioManager.GetManager();
+        Assert.True(audio);
         AudioClip hit = Clip("Hit"), engine = Clip("Engine"), horn = Clip("Horn"), late = Clip("Late"), theme = Clip("Theme", 60);
         audio.PlaySound(hit);
         audio.PlayLooping(engine);
@@ -117,7 +123,7 @@ public class AudioTests : SceneTest
     }
 
     [Fact]
-    public void The_bank_clip_plays_on_its_event_and_FaidOut_fades_it_to_silence()
+    public void The_bank_clip_plays_on_its_event_and_FaidOut_fades_it_out_until_the_next()
     {
         var hub = Make("Events");
         hub.AddComponent<G2_EventManager>();
@@ -126,7 +132,7 @@ public class AudioTests : SceneTest
         var race = Clip("Race", 60);
         var bank = go.AddComponent<G2_AudioBank>();
         bank.SoundBank.Add("G2_CountdownComplete", race);
-        var music = Host.Set(go.AddComponent<G2_MusicManager>(), "_audioBank", bank);
+        var music = go.AddComponent<G2_MusicManager>();
         go.SetActive(true);
         Host.Step();
 
@@ -137,6 +143,8 @@ public class AudioTests : SceneTest
         Host.Run(0.5f);
         Assert.InRange(source.volume, 0.4f, 0.6f);
         Host.Run(0.6f);
-        Assert.Equal((0f, false), (source.volume, source.isPlaying));
+        Assert.False(source.isPlaying);
+        G2_EventManager.TriggerEvent("G2_CountdownComplete");
+        Assert.Equal((1f, true), (source.volume, source.isPlaying));
     }
 }

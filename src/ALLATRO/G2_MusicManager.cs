@@ -12,7 +12,7 @@ namespace ALLATRO
         [SerializeField]
         bool _audioBankEvents = true;
 
-        private void Start()
+        private void Awake()
         {
             if (_audioSource == null)
             {
@@ -33,8 +33,6 @@ namespace ALLATRO
         {
             if(_audioBankEvents)
             {
-                // OnEnable can run before Start, so _audioBank must already be assigned in the
-                // inspector here.
                 foreach(var sound in _audioBank.SoundBank)
                 {
                     G2_EventManager.StartListening(sound.Key, PlayEventMusic);
@@ -81,8 +79,9 @@ namespace ALLATRO
 
         public void FaidOut(float duration)
         {
-            // Fades volume to 0 then stops; volume stays at 0 for later PlayMusic calls.
-            SimpleTween.SimpleTweener.AddTween(() => _audioSource.volume, x => _audioSource.volume = x, 0, duration).OnCompleted(() => _audioSource.Stop());
+            // Fades volume to 0 then stops, and puts the volume back for later PlayMusic calls.
+            float volume = _audioSource.volume;
+            SimpleTween.SimpleTweener.AddTween(() => _audioSource.volume, x => _audioSource.volume = x, 0, duration).OnCompleted(() => { _audioSource.Stop(); _audioSource.volume = volume; });
         }
     }
 }
