@@ -52,7 +52,7 @@ public class G2_CountdownUi : UiPanelBase
             _countdownText.enabled = true;
         }, delay));
 
-        SimpleTweener.AddTween(() => 0.0f, x => _countdownPanel.alpha = x, 1.0f, 1.0f).Delay(delay / 2.0f);
+        SimpleTweener.AddTween(() => 0.0f, x => _countdownPanel.alpha = x, 1.0f, delay / 2.0f).Delay(delay / 2.0f);
 
         // Counts from startNumber + 1 down to 1 over startNumber seconds with linear easing. For
         // example, with 3 the text passes 4, 3, 2, 1 across 3 s, so each shown number holds for

@@ -24,6 +24,7 @@ public class G2_MessageUi : UiPanelBase
     /// </summary>
     public G2_MessageUi ShowMessage(string message, float duration)
     {
+        StopAllCoroutines();
         ShowPanel();
         _messageText.text = message;
         DelayedInvoke(delegate

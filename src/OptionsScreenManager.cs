@@ -255,8 +255,8 @@ public class OptionsScreenManager : MonoBehaviour {
 
     void OnCancelButtonTapped()
     {
-        // Restores the stored choices and the music mute state to what they were when the screen
-        // opened.
+        // Restores the stored choices, the input mode and the music mute state to what they were
+        // when the screen opened.
         PlayerPrefsX.SetBool(PlayerPrefsKeys.InputModeTapKey, _cachedInputModeTapToggleValue);
         PlayerPrefsX.SetBool(PlayerPrefsKeys.MusicEnabledKey, _cachedMusicEnabledToggleValue);
 
@@ -270,6 +270,11 @@ public class OptionsScreenManager : MonoBehaviour {
             {
                 AudioManager.GetManager().MuteMusic = false;
             }
+
+        if (_playerControl != null)
+        {
+            _playerControl.InputMode = _cachedInputModeTapToggleValue == true ? PlayerControl.MobileInputMode.DIRECT : PlayerControl.MobileInputMode.TILT;
+        }
 
         ShowHideDisplay();
     }

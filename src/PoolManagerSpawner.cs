@@ -61,7 +61,7 @@ public class PoolManagerSpawner : RalvoTorSpawner
     {
         for (int i = 0; i < PoolName.Length; i++)
         {
-            if (IsInPool(PoolName[i], item))
+            if (PoolManager.Pools.ContainsKey(PoolName[i]) && PoolManager.Pools[PoolName[i]].IsSpawned(item))
             {
                 return PoolName[i];
             }

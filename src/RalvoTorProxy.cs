@@ -44,10 +44,10 @@ public class RalvoTorProxy : RalvoTorMonoBase {
 
 	protected override void OnEnable() {
 		base.OnEnable();
-		// In the editor the stored flag is reapplied; outside the editor the proxy is always
+		// In the editor the global flag is applied; outside the editor the proxy is always
 		// hidden.
 		if(Application.isEditor) {
-			Visible = _visible;
+			Visible = _allProxyVisible;
 		}
 		else {
 			Visible = false;

@@ -89,7 +89,7 @@ public class RalvoTorRandomSpawner : RalvoTorMonoBase {
 							}
 						}
 						else {
-							Debug.Log("Random pick failed:" + toSpawn.name);	
+							Debug.Log("Random pick failed:" + toSpawn);	
 						}
 					}
 				}

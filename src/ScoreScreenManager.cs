@@ -164,13 +164,13 @@ public class ScoreScreenManager : MonoBehaviour
             // Matching the last entry means the player's score is the highest in the table.
             if (_playerCurrentScoreValue == _highScores[_highScores.Length - 1])
             {
-                _highScoresBottomMessageText.text = _bottomMessageNewHighScore + _playerCurrentScoreValue.ToString();
+                _highScoresBottomMessageText.text = _bottomMessageNewHighestScore;
                 _highScoresBottomMessageText.color = Color.green;
             }
             else if (_playerCurrentScoreValue >= _highScores[0])
             {
-                _highScoresBottomMessageText.text = _bottomMessageNoHighScore + _playerCurrentScoreValue.ToString();
-                _highScoresBottomMessageText.color = Color.red;
+                _highScoresBottomMessageText.text = _bottomMessageNewHighScore + _playerCurrentScoreValue.ToString();
+                _highScoresBottomMessageText.color = Color.green;
             }
             else
             {

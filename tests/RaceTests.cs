@@ -279,6 +279,9 @@ public class RaceTests : SceneTest
         var fade = _race.Ui.GetComponentsInChildren<G2_FadePanel>()[0].GetComponent<CanvasGroup>();
         Host.Run(1.1f);
         Assert.Equal(0, fade.alpha);
+        G2_Manager.FadeOut();
+        Host.Run(1.1f);
+        Assert.Equal(1, fade.alpha);
         var ran = false;
         _race.Manager.DelayedInvoke(() => ran = true, 0.5f);
 

@@ -69,7 +69,7 @@ public class ScreenTests : SceneTest
     [Theory]
     [InlineData(true, true)]
     [InlineData(false, false)]
-    public void Options_Cancel_restores_the_stored_choices_and_music_mute(bool tap, bool music)
+    public void Options_Cancel_restores_the_stored_choices_input_mode_and_music_mute(bool tap, bool music)
     {
         PlayerPrefsX.SetBool(PlayerPrefsKeys.InputModeTapKey, tap);
         PlayerPrefsX.SetBool(PlayerPrefsKeys.MusicEnabledKey, music);
@@ -81,6 +81,7 @@ public class ScreenTests : SceneTest
 
         Assert.Equal((tap, music, !music, false),
             (Stored(PlayerPrefsKeys.InputModeTapKey, !tap), Stored(PlayerPrefsKeys.MusicEnabledKey, !music), AudioManager.GetManager().MuteMusic, _screen.activeSelf));
+        Assert.Equal(tap ? PlayerControl.MobileInputMode.DIRECT : PlayerControl.MobileInputMode.TILT, _control.InputMode);
     }
 
     [Fact]
@@ -104,7 +105,7 @@ public class ScreenTests : SceneTest
         Assert.Equal(new[] { "30", "3", "40", "4", "1200", "500" }, shown.Select(t => t.text));
         Assert.True(badge.activeSelf);
         button.onClick.Invoke();
-        Assert.Equal(("Last Round", 0f, 1f, "YOUR SCORE : 500"), (label.text, lastRound.alpha, table.alpha, message.text));
+        Assert.Equal(("Last Round", 0f, 1f, "YOUR NEW HIGH SCORE : 500"), (label.text, lastRound.alpha, table.alpha, message.text));
         Assert.Equal(Enumerable.Range(1, 10).Reverse().Select(i => (i * 100).ToString()), rows.Select(r => r.text));
         Assert.Equal(new[] { 5 }, Enumerable.Range(0, 10).Where(i => rows[i].color.Equals(Color.white)));
         Assert.All(rows.Where((r, i) => i != 5), r => Assert.Equal(Color.green, r.color));

@@ -77,6 +77,7 @@ public class SpawnTests : SceneTest
         Assert.False(crate.activeSelf || pool.IsSpawned(crate.transform));
 
         crate = (GameObject)spawner.Spawn(prefab);
+        crate.name = "Crate(Clone)";
         spawner.Despawn(crate, 1);
         Host.Run(0.5f);
         Assert.True(pool.IsSpawned(crate.transform));

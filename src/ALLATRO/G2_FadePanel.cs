@@ -29,7 +29,7 @@ namespace ALLATRO
             gameObject.SetActive(true);
             SimpleTweener.AddTween(() => 0.0f, x => _canvasGroup.alpha = x, 1.0f, duration).OnCompleted(delegate
             {
-                _fadeOutComplete();
+                _fadeOutComplete?.Invoke();
             }).Ease(Easing.EaseLinear);
             return this;
         }
