@@ -257,7 +257,7 @@ public class OptionsScreenManager : MonoBehaviour {
     {
         // Restores the stored choices, the input mode and the music mute state to what they were
         // when the screen opened.
-        PlayerPrefsX.SetBool(PlayerPrefsKeys.InputModeTapKey, _cachedInputModeTapToggleValue);
+        OnInputTypeTapToggled(_cachedInputModeTapToggleValue);
         PlayerPrefsX.SetBool(PlayerPrefsKeys.MusicEnabledKey, _cachedMusicEnabledToggleValue);
 
 
@@ -270,11 +270,6 @@ public class OptionsScreenManager : MonoBehaviour {
             {
                 AudioManager.GetManager().MuteMusic = false;
             }
-
-        if (_playerControl != null)
-        {
-            _playerControl.InputMode = _cachedInputModeTapToggleValue == true ? PlayerControl.MobileInputMode.DIRECT : PlayerControl.MobileInputMode.TILT;
-        }
 
         ShowHideDisplay();
     }
