@@ -192,10 +192,8 @@ public class G2_Input : MonoBehaviour {
     /// </summary>
     public static float Fix_Joystick_Value(float val)
     {
-        int num = (int)(128f * val);
-        uint num2 = (uint)num;
-        byte b = (byte)num2;
-        float num3 = (float)(b - 128) / 127f;
-        return num3;
+        int internalVal = (int)(128f * val);
+        byte byteVal = (byte)internalVal;
+        return (byteVal - 128) / 127f;
     }
 }

@@ -3,7 +3,6 @@ using Rewired;
 using System;
 using RalvoTor.Utilities.Events;
 using RalvoTor;
-using Uint = System.Int64;
 using DG.Tweening;
 
 
@@ -213,17 +212,13 @@ namespace ALLATRO
 		{
 			// The cast truncates toward zero, so 0.5 gives 64 and -0.5 gives -64.
 			int internalVal = (int)(128 * val);
-			// This is the 32-bit uint keyword, not the Uint alias for Int64.
-			uint uintVal = (uint)internalVal;
 
 			// Only the low 8 bits remain: -64 becomes 192 and 64 stays 64.
-			byte byteVal = (byte)uintVal;
+			byte byteVal = (byte)internalVal;
 
 			// 192 maps to 64/127, about 0.504, and 64 maps to about -0.504. An input of 0 gives
 			// -128/127, about -1.008.
-			float returnVal = (byteVal - 128) / 127.0F;
-
-			return returnVal;
+			return (byteVal - 128) / 127.0F;
 		}
 
         #endregion
