@@ -78,18 +78,12 @@ namespace PelleRex.Utilities
         /// </summary>
         public static Vector3 Multiply(this Vector3 vector, Vector3 other)
         {
-            float num = vector.x * other.x;
-            float num2 = vector.y * other.y;
-            float num3 = vector.z * other.z;
-            return new Vector3(num, num2, num3);
+            return new Vector3(vector.x * other.x, vector.y * other.y, vector.z * other.z);
         }
 
         public static Vector3 Clamp(this Vector3 vector, Vector3 min, Vector3 max)
         {
-            float num = Mathf.Clamp(vector.x, min.x, max.x);
-            float num2 = Mathf.Clamp(vector.y, min.y, max.y);
-            float num3 = Mathf.Clamp(vector.z, min.z, max.z);
-            return new Vector3(num, num2, num3);
+            return new Vector3(Mathf.Clamp(vector.x, min.x, max.x), Mathf.Clamp(vector.y, min.y, max.y), Mathf.Clamp(vector.z, min.z, max.z));
         }
 
         /// <summary>
