@@ -92,7 +92,6 @@ public class PoolManagerSpawner : RalvoTorSpawner
             for (int i = 0; i <PoolName.Length; i++)
             {
                 if (PoolManager.Pools.ContainsKey(PoolName[i]) 
-                    && PoolManager.Pools[PoolName[i]].IsSpawned(t)
                     && PoolManager.Pools[PoolName[i]].IsSpawned(t))
                 {
                     PoolManager.Pools[PoolName[i]].Despawn(t);
