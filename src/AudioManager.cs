@@ -162,7 +162,7 @@ public class AudioManager : MonoBehaviour
 		
 		if(freeSource==null)
 		{
-			freeSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+			freeSource = gameObject.AddComponent<AudioSource>();
 			
 			if(_soundEffectSources!=null && !music)
 				_soundEffectSources.Add(freeSource);

@@ -311,8 +311,7 @@ namespace ALLATRO {
             ShowMessage("Checkpoint");
         }
         public void OnWinTriggered(UnityEventArgs<string> eventArgs) {
-            // GetWin already returns an int, so CeilToInt leaves the value unchanged.
-            int win = Mathf.CeilToInt(GetWin());
+            int win = GetWin();
             // With display disabled, or no position sent, the win is stored without a popup;
             // otherwise obj[0] must be a Vector3.
             if (!_allowKillPointsDisplay)

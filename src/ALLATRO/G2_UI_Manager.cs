@@ -65,14 +65,14 @@ namespace ALLATRO
         private static G2_UI_Manager _instance;
 
         /// <summary>
-        /// Lazily found with FindObjectOfType and cached. The bool cast uses Unity's overloaded
-        /// null check, so a destroyed manager is looked up again.
+        /// Lazily found with FindObjectOfType and cached. The test uses Unity's overloaded null
+        /// check, so a destroyed manager is looked up again.
         /// </summary>
         private static G2_UI_Manager Instance
         {
             get
             {
-                if ((bool)_instance)
+                if (_instance)
                     return _instance;
                 _instance = FindObjectOfType<G2_UI_Manager>();
                 return _instance;
